@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SetCurrentLevelText : MonoBehaviour {
+
+	// Use this for initialization
+	void Start ()
+    {
+        GetComponent<Text>().text = (Application.loadedLevel+1).ToString();
+	}
+	
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ScaleAnimation : MonoBehaviour {
+
+	public ScaleAnimation () {
+       
+	}
+
+
+	void  Start () {
+	       
+	}
+ 	
+	void  Update () {
+		iTween.PunchScale (gameObject, iTween.Hash("x",0.9,"time",2,"y",0.9,"loop","pingpong"));
+	
+	}
+}
