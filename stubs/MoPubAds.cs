@@ -1,5 +1,6 @@
 // Stand-in for the MoPub ads plug-in, as the game calls it: no ad network is reachable, so it logs what it would show.
-// Rewarded video answers as the native plug-in does, by SendMessage to the player's object (tag "User").
+// Rewarded video answers as the native plug-in does, by SendMessage to the player's object (tag "User") at the end of
+// the next frame: the game's frames go on while an ad loads or plays.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,6 +47,6 @@ public static class MoPubAds
     static void Answer(string message)
     {
         Debug.Log("MoPub: rewarded video " + message);
-        GameObject.FindWithTag("User")?.SendMessage(message);
+        UnityPlayer.answers.Add(() => GameObject.FindWithTag("User")?.SendMessage(message));
     }
 }

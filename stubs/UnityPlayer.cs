@@ -1,6 +1,7 @@
 // Stand-in for the Unity player's loop: the build list of scenes, loading, frames, messages, coroutines and contacts.
 // A frame is 0.02 s of game time times Time.timeScale: FixedUpdate and OnTriggerStay (while time runs),
-// Update, then the coroutines that are due; a level asked for during a frame is loaded at its end.
+// Update, then the coroutines that are due, then the plug-ins' answers (UnitySendMessage) sent since the last frame;
+// a level asked for during a frame is loaded at its end.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace UnityEngine
         public static bool quit;
         internal static int? pending;
         internal static List<Coroutine> coroutines = new List<Coroutine>();
+        internal static List<Action> answers = new List<Action>();
         static List<(GameObject a, GameObject b)> contacts = new List<(GameObject, GameObject)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static double time;
@@ -52,6 +54,10 @@ namespace UnityEngine
             foreach (var c in coroutines.ToArray())
                 if (coroutines.Contains(c) && time + 1e-6 >= c.resumeAt)
                     Step(c);
+            var due = answers.ToArray();
+            answers.Clear();
+            foreach (var answer in due)
+                answer();
             Input.released = null;
             if (pending != null)
                 Load(pending.Value);

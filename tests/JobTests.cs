@@ -145,10 +145,12 @@ public class JobTests
     {
         ToLevel();
         Play("frames 10");
-        Assert.Contains("SurvivalBar (0.99", Screen());
-        GameObject.Find("Player1").GetComponent<ObjectiveCollision>().survivalBar = 0.0001f;
+        var player = GameObject.Find("Player1").GetComponent<ObjectiveCollision>();
+        Assert.Equal(1 - 0.003 * 0.2, player.survivalBar, 5);
+        player.survivalBar = 0.0001f;
         Play("frames 60");
         Assert.Contains("  Count \"4\"\n  RewardedVideoDialog\n", Screen());
+        Assert.Single(UnityPlayer.coroutines, c => c.owner == player);
         Play("frames 200");
         Assert.StartsWith("GameOver\n", Screen());
         Assert.Equal("Crashed", PlayerPrefs.GetString("GameOver"));
@@ -168,8 +170,9 @@ public class JobTests
         Assert.Equal((10, 1f), (GameConstantsLocal.life, Time.timeScale));
         Assert.Contains("  LifeBar (1, 1, 1)\n", Screen());
         Assert.DoesNotContain("RewardedVideoDialog", Screen());
-        Play("frames 300");
+        Play("frames 400");
         Assert.StartsWith("Level\n", Screen());
+        Assert.DoesNotContain("CaughtAnimation", Screen());
 
         Crash();
         Play("frames 150");
@@ -218,6 +221,16 @@ public class JobTests
         Assert.Contains("  CaughtAnimation\n", Screen());
         Play("frames 200");
         Assert.StartsWith("GameOver\n", Screen());
+
+        UnityPlayer.Load(4);
+        Play("enter Player1 Helicopter", "frames 500");
+        Assert.Equal(9, GameConstantsLocal.life);
+        var player = GameObject.Find("Player1").transform;
+        player.position = new Vector3(-20, 0, 0);
+        Play("frames 200");
+        player.position = GameObject.Find("Helicopter").transform.position;
+        Play("frames 1");
+        Assert.Equal(8, GameConstantsLocal.life);
     }
 
     [Fact]
@@ -339,7 +352,8 @@ public class JobTests
     [Fact]
     public void PlayButtonPulses()
     {
-        Play("frames 1");
-        Assert.Contains("iTween: PunchScale Play x=0.9 time=2 y=0.9 loop=pingpong", log.ToString());
+        Play("frames 3");
+        Assert.Single(log.ToString().Split('\n'), l => l.StartsWith("iTween: PunchScale"));
+        Assert.Contains("iTween: PunchScale Play x=0.9 time=2 y=0.9 looptype=pingpong", log.ToString());
     }
 }

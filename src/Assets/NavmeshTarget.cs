@@ -41,6 +41,7 @@ public class NavmeshTarget : MonoBehaviour {
 							} else if (navMeshAgent.remainingDistance > 5f && zective) {
 								check = true;
 								StopAllCoroutines();
+								BikeHit = true;
 								gameObject.transform.GetChild(0).GetComponent<WheelRotate>().enabled = true;
 								gameObject.transform.GetChild(1).GetComponent<WheelRotate>().enabled = true;
 								gameObject.transform.GetChild(2).GetComponent<WheelRotate>().enabled = true;

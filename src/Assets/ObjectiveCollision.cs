@@ -23,6 +23,7 @@ public class ObjectiveCollision : MonoBehaviour {
 	public Text count;
 	public GameObject rewardedVideoDialog;
 	bool rewardedVideoLoaded;
+	bool scenerioChecked;
 
 
 	
@@ -313,7 +314,7 @@ public class ObjectiveCollision : MonoBehaviour {
 		Debug.Log ("Survival");
 
 		if(survivalBar>0 ){
-			survivalBar = survivalBar-0.0001f;
+			survivalBar = survivalBar-survivalRatio*Time.deltaTime;
 			survivalTime.localScale = new Vector3(survivalBar,1,1);
 		}
 		else {
@@ -325,6 +326,8 @@ public class ObjectiveCollision : MonoBehaviour {
 
 	public void checkScenerio ( ) {
 
+		if (scenerioChecked) return;
+		scenerioChecked = true;
 		Debug.Log ("check scenrio");
 		if (GameConstantsLocal.clickedVideo >= 1) {
 			Debug.Log ("clicked >1");
@@ -367,6 +370,7 @@ public class ObjectiveCollision : MonoBehaviour {
 				
 		rewardedVideoDialog.SetActive(false);
 		Time.timeScale = 1;
+		scenerioChecked = false;
 	}
 
 	public void onloaded(){
@@ -378,6 +382,7 @@ public class ObjectiveCollision : MonoBehaviour {
 	}
 	public void onfailtoshow(){
 		Time.timeScale = 1f;
+		scenerioChecked = false;
 		}
 
 	IEnumerator W1(float waitTime) {

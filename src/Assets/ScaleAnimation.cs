@@ -8,11 +8,10 @@ public class ScaleAnimation : MonoBehaviour {
 
 
 	void  Start () {
-	       
+		iTween.PunchScale (gameObject, iTween.Hash("x",0.9,"time",2,"y",0.9,"looptype","pingpong"));
 	}
  	
 	void  Update () {
-		iTween.PunchScale (gameObject, iTween.Hash("x",0.9,"time",2,"y",0.9,"loop","pingpong"));
 	
 	}
 }
