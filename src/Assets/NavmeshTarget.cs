@@ -4,9 +4,9 @@ public class NavmeshTarget : MonoBehaviour {
 
 	public NavMeshAgent navMeshAgent;
 	public bool stop;
-	bool enabled;
-	bool disabled;
-	bool zective;
+	bool chasing;
+	bool woken;
+	bool targetReady;
 	public bool check = true;
 	bool BikeHit = true;
 	public VehicleManagerCargo oC;
@@ -17,12 +17,12 @@ public class NavmeshTarget : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (enabled) {
+		if (chasing) {
 		
 						navMeshAgent.destination = GameConstantsLocal.player.transform.position;
 						
 						if (GameConstantsLocal.life != 0) {
-							if (navMeshAgent.remainingDistance < 4f && check && zective) {
+							if (navMeshAgent.remainingDistance < 4f && check && targetReady) {
 								Debug.Log("inside");
 								gameObject.transform.GetChild(0).GetComponent<WheelRotate>().enabled = false;
 								gameObject.transform.GetChild(1).GetComponent<WheelRotate>().enabled = false;
@@ -38,7 +38,7 @@ public class NavmeshTarget : MonoBehaviour {
 										}
 								}
 								check = false;
-							} else if (navMeshAgent.remainingDistance > 5f && zective) {
+							} else if (navMeshAgent.remainingDistance > 5f && targetReady) {
 								check = true;
 								StopAllCoroutines();
 								BikeHit = true;
@@ -53,12 +53,12 @@ public class NavmeshTarget : MonoBehaviour {
 	}
 	void OnTriggerEnter (Collider collision)
 	{Debug.Log ("111111111111111111111111111111111");
-		if (!disabled && collision.gameObject.tag == "User") {
+		if (!woken && collision.gameObject.tag == "User") {
 			Debug.Log ("User " + collision.gameObject.name);
 			navMeshAgent.enabled = true;
 			gameObject.GetComponent<BoxCollider>().enabled = false;
-			enabled = true;
-			disabled = true;
+			chasing = true;
+			woken = true;
 		} 
 		
 	}
@@ -75,6 +75,6 @@ public class NavmeshTarget : MonoBehaviour {
 		}
 	IEnumerator targeted(float waitTime){
 		yield return new WaitForSeconds(waitTime);
-		zective = true;
+		targetReady = true;
 	}
 }
