@@ -15,7 +15,7 @@ public class ObjectiveCollision : MonoBehaviour {
 	int mGun = 120;
 	int gMissile = 10; 
 	public Image image;
-	bool alphaOmega;
+	bool fading;
 	public GameObject CaughtAnimation;
 	public RectTransform survivalTime, bike_life;
 	float survivalRatio;
@@ -87,20 +87,20 @@ public class ObjectiveCollision : MonoBehaviour {
 	void Update()
 	{
 		
-		Debug.Log (alphaOmega + "  " + image.color.a);
+		Debug.Log (fading + "  " + image.color.a);
 
-		if (alphaOmega && image.color.a>0 && image.color.a<0.99f) {
+		if (fading && image.color.a>0 && image.color.a<0.99f) {
 						image.color = new Color (image.color.r, image.color.g, image.color.b, (image.color.a-0.25f));
 				} 
-		else if (alphaOmega && image.color.a>0 && image.color.a<0.5f) {
+		else if (fading && image.color.a>0 && image.color.a<0.5f) {
 						image.color = new Color (image.color.r, image.color.g, image.color.b, (image.color.a-0.25f));
 				} 
-		else if (alphaOmega  && image.color.a>0) {
+		else if (fading  && image.color.a>0) {
 						image.color = new Color (image.color.r, image.color.g, image.color.b, (image.color.a-0.3f));
 				} 
 		else if (image.color.a <= 0) {
 						image.color = new Color (image.color.r, image.color.g, image.color.b, (image.color.a+1));
-						alphaOmega = false;
+						fading = false;
 						image.gameObject.SetActive (false);
 				}
 		if (GameConstantsLocal.life == 0 || GameConstantsLocal.life == -1) {
@@ -307,7 +307,7 @@ public class ObjectiveCollision : MonoBehaviour {
 		Display.SetActive(false);
 		Time.timeScale = 1;
 		image.gameObject.SetActive (true);
-		alphaOmega = true;
+		fading = true;
 	}
 	
 	void Survival(){
